@@ -133,7 +133,9 @@ ui0
       if (w[0][0] == '-') g.SetActive(false);
     }
     // sizes and places: the landing area drifts between four bounds; the foot comes down on the target's rings
-    Get("bg").transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+    // (the ground grows from 1.28 x 1.42 to 8 while 4300 ft are fallen, then the last 200 ft are the approach)
+    Get("bg").transform.localScale = new Vector3(1.28f, 1.28f, 1.28f);
+    Get<Renderer>("cloudimg").material.color = new Color(1, 1, 1, 0);
     foreach (var (n, s) in new[] { ("ground", 0.1f), ("target0", 0.05f), ("targetout", 0.15f), ("foot", 0.1f) })
       Get<BoxCollider>(n).size = new Vector3(s, 100, s);
     for (int i = 0; i < 4; i++) {
