@@ -132,7 +132,7 @@ public static class Application {
 }
 
 public static class PlayerPrefs {
-  public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "playerprefs");
+  public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "playerprefs");
   static Dictionary<string, string> Read() =>
     File.Exists(path) ? File.ReadAllLines(path).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
   public static bool HasKey(string key) => Read().ContainsKey(key);
