@@ -40,6 +40,8 @@ public class Game {
 
   protected static string Text(string name) => Host.Get<Text>(name).text;
   protected static bool Shown(string name) => Host.Get(name).activeInHierarchy;
+  protected static string Lit(string prefix, int n) =>
+    string.Join(" ", Enumerable.Range(0, n).Select(i => Host.Get<Image>(prefix + i).color.r > 0.6f ? "lit" : "dim"));
 
   // START, the gate opens and the jump begins
   protected void Jump() {
