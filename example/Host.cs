@@ -139,9 +139,9 @@ ui0
     foreach (var (n, s) in new[] { ("ground", 0.1f), ("target0", 0.05f), ("targetout", 0.15f), ("foot", 0.1f) })
       Get<BoxCollider>(n).size = new Vector3(s, 100, s);
     for (int i = 0; i < 4; i++) {
-      float at = i % 2 == 0 ? 3 : -3;
+      float at = i % 2 == 0 ? 10 : -10;
       Get("bound" + i).transform.localPosition = i < 2 ? new Vector3(at, 0, 0) : new Vector3(0, 0, at);
-      Get<BoxCollider>("bound" + i).size = i < 2 ? new Vector3(0.1f, 100, 6.1f) : new Vector3(6.1f, 100, 0.1f);
+      Get<BoxCollider>("bound" + i).size = i < 2 ? new Vector3(0.1f, 100, 20.1f) : new Vector3(20.1f, 100, 0.1f);
     }
     for (int i = 0; i < 8; i++) Get<Image>("badge" + i).color = new Color(0.3f, 0.3f, 0.3f, 1);
     // the serialized fields: objects by the fields' names, arrays by name and number

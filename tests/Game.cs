@@ -29,6 +29,7 @@ public class Game {
   protected void Start(string saved = null, string lang = "en_US.UTF-8") {
     foreach (var (f, v) in fresh) f.SetValue(null, Copy(v));
     Time.timeScale = 1;
+    Time.fixedTime = Time.realtimeSinceStartup = 0;
     Environment.SetEnvironmentVariable("LANG", lang);
     PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "skydragon-tests", Guid.NewGuid().ToString());
     if (saved != null) PlayerPrefs.SetString("data", saved);
