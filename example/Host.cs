@@ -227,14 +227,21 @@ ui0
 
   // a finger pressed at the screen's centre, moved by (dx, dy) pixels and held there
   public void Drag(float dx, float dy, float seconds) {
-    var touch = GameObject.Find("touch");
-    Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-    touch.SendMessage("OnMouseDown");
-    Input.mousePosition = Input.mousePosition + new Vector3(dx, dy, 0);
-    dragging = touch;
+    Press(dx, dy);
     Wait(seconds);
+    Release();
+  }
+
+  public void Press(float dx, float dy) {
+    dragging = GameObject.Find("touch");
+    Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+    dragging.SendMessage("OnMouseDown");
+    Input.mousePosition = Input.mousePosition + new Vector3(dx, dy, 0);
+  }
+
+  public void Release() {
+    dragging.SendMessage("OnMouseUp");
     dragging = null;
-    touch.SendMessage("OnMouseUp");
   }
 
   public void Back() {

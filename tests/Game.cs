@@ -51,9 +51,8 @@ public class Game {
     Assert.True(main.gamestart);
   }
 
-  // the last frame of the approach, with the foot's rings and the parachute as given
+  // the last frame of the approach, with the foot's rings and the parachute as given, then the panel's clip
   protected void Land(string tarhits, int opened) {
-    Jump();
     var bg = Host.Get("bg").transform;
     bg.localScale = new Vector3(9, bg.localScale.y, 9);
     Host.Get("ball").transform.localScale = new Vector3(0.2f, 0.2f, 1);
