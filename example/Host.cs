@@ -54,7 +54,7 @@ ui0
   gaten Text
   Ttoj Text
    Ttojt Text
-  playnow Button
+  -playnow Button
    playnowt Text
  -landing uibg
   landingtxt RawImage
@@ -62,7 +62,7 @@ ui0
   landinginfo Text
   -landinginfo2 Text
    landinginfo3 Text
-   rewardbtn Button
+   -rewardbtn Button
     rewardbtnt Text
   landingbtn1 Button
    landingt1 Text

@@ -172,6 +172,11 @@ public class JumpTests : Game {
     Assert.True(Shown("gate"));
     Assert.Matches("^02:5[89]$", Text("Ttoj"));
     Assert.False(main.gamestart);
+    Host.Get<main>("main").setradok(false);
+    host.Wait(0.1f);
+    Assert.False(Shown("playnow"));
+    Host.Get<main>("main").setradok(true);
+    host.Wait(0.1f);
     host.Tap("playnow");
     Assert.Contains("ad: rewarded ad shown", output.ToString());
     Thread.Sleep(1100);
