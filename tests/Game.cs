@@ -15,8 +15,8 @@ public class Game {
   protected readonly StringWriter output = new StringWriter();
 
   // the data as the game saves it
-  protected static string Saved(int lall = 0, int l1 = 0, int l2 = 0, int l3 = 0, string badge = "", string last = "", int ver = 20181015) =>
-    $"data[\"ver\"]={ver};data[\"date\"]=0;data[\"lall\"]={lall};data[\"l1\"]={l1};data[\"l2\"]={l2};data[\"l3\"]={l3};data[\"lastjumpT\"]=\"{last}\";data[\"badge\"]=\"{badge}\";";
+  protected static string Saved(int lall = 0, int l1 = 0, int l2 = 0, int l3 = 0, string badge = "", int ver = 20181015) =>
+    $"data[\"ver\"]={ver};data[\"date\"]=0;data[\"lall\"]={lall};data[\"l1\"]={l1};data[\"l2\"]={l2};data[\"l3\"]={l3};data[\"lastjumpT\"]=\"\";data[\"badge\"]=\"{badge}\";";
 
   // the game's statics as a new process has them, taken before any test runs
   static readonly (FieldInfo field, object value)[] fresh = typeof(main).Assembly.GetTypes()
