@@ -36,9 +36,8 @@ public class JumpTests : Game {
       host.Frame();
       if (skydragon_main.wind[0] != wind) changes.Add(Time.fixedTime);
       wind = skydragon_main.wind[0];
-      var c = Host.Get<Image>("hbar").color;
       float height = Number("hbartxt");
-      bars.Add((c.g < 0.5f ? "red" : c.r > 0.5f ? "yellow" : "green") + (height > 3000 ? " above 3000" : height > 2000 ? " above 2000" : ""));
+      bars.Add(host.View().Split("height bar: ")[1].Split('\n')[0] + (height > 3000 ? " above 3000" : height > 2000 ? " above 2000" : ""));
       clouds = Math.Max(clouds, GameObject.all.Count(g => g.name == "cloudimg" && g.GetComponent<Renderer>().material.color.a > 0));
     }
     Assert.All(changes.Skip(1).Zip(changes, (b, a) => b - a), t => Assert.InRange(t, 6, 12.01f));
