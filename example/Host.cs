@@ -283,8 +283,9 @@ ui0
     if (clip.isPlaying && state.speed != 0) {
       float was = state.time;
       state.time += t * state.speed;
-      bool whole = (state.speed > 0 ? Math.Floor(was) != Math.Floor(state.time) : Math.Ceiling(was) != Math.Ceiling(state.time)) || state.time == MathF.Floor(state.time);
-      if (whole) state.time = state.speed > 0 ? MathF.Floor(state.time) : MathF.Ceiling(state.time);
+      float edge = state.speed > 0 ? MathF.Floor(state.time) : MathF.Ceiling(state.time);
+      bool whole = state.time == edge || (state.speed > 0 ? was < edge : was > edge);
+      if (whole) state.time = edge;
       var rect = strip.GetComponent<RectTransform>();
       rect.anchorMin = new Vector2(-0.5f * state.time, rect.anchorMin.y);
       if (whole) strip.SendMessage("anistop");
