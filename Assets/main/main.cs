@@ -243,36 +243,36 @@ public class main : MonoBehaviour {
       t = new Array(t);
     Array t2 = (Array)t;
 
-    int f3 = Mathf.Abs(time) / 66;
+    int frames = Mathf.Abs(time) / 66;
     for (int i = 0; i < o2.Length; i++)
       for (int j = 0; j < s2.Length; j++) {
         UnityScript.Lang.Array t0 = new Array(o2[i],s2[j],i == o2.Length-1 && j == s2.Length-1 ? fun : null);
 
         bool isv3 = f2[j].GetType().ToString() == "UnityEngine.Vector3";
-        float o2f = 0;
-        float s2f = 0;
+        float from = 0;
+        float to = 0;
         float d = 0;
-        Vector3 _f3dp = default(Vector3);
-        Vector3 _t3dp = default(Vector3);
-        Vector3 _ta = default(Vector3);
+        Vector3 from3 = default(Vector3);
+        Vector3 to3 = default(Vector3);
+        Vector3 d3 = default(Vector3);
         if (isv3) {
-          _f3dp = (Vector3)f2[j];
-          _t3dp = (Vector3)t2[j];
-          _ta = _t3dp - _f3dp;
+          from3 = (Vector3)f2[j];
+          to3 = (Vector3)t2[j];
+          d3 = to3 - from3;
         } else {
-          o2f = (float)f2[j];
-          s2f = (float)t2[j];
-          d = s2f - o2f;
+          from = (float)f2[j];
+          to = (float)t2[j];
+          d = to - from;
         }
         Array t1 = new Array();
-        for (int k = 1; k <= f3; k++)
+        for (int k = 1; k <= frames; k++)
           if (!isv3)
-            t1.Add(o2f + d * Mathf.Pow(k/(f3*1f),ease));
+            t1.Add(from + d * Mathf.Pow(k/(frames*1f),ease));
           else {
-            t1.Add(_f3dp + _ta * Mathf.Pow(k/(f3*1f),ease));
-            if (k == f3 && time < 0) {
-              t1.Add(_f3dp + _ta * ((k+1) / (f3*1f)));
-              t1.Add(_f3dp + _ta * (k / (f3*1f)));
+            t1.Add(from3 + d3 * Mathf.Pow(k/(frames*1f),ease));
+            if (k == frames && time < 0) {
+              t1.Add(from3 + d3 * ((k+1) / (frames*1f)));
+              t1.Add(from3 + d3 * (k / (frames*1f)));
             }
           }
         t0.Add(t1);
@@ -283,34 +283,34 @@ public class main : MonoBehaviour {
   public static void getdata() {
     if (!PlayerPrefs.HasKey("data"))
       PlayerPrefs.SetString("data",data0);
-    string[] dataa = PlayerPrefs.GetString("data").Split(';');
-    string temmm = string.Empty;
-    foreach (string datat in dataa) {
-      if (!string.IsNullOrEmpty(datat)) {
-        temmm = strfromto(datat,"=",null);
-        object temmmm = null;
-        if (temmm.IndexOf("\"") != -1)
-          temmmm = temmm.Substring(1,temmm.Length-2);
+    string[] entries = PlayerPrefs.GetString("data").Split(';');
+    string valueText = string.Empty;
+    foreach (string entry in entries) {
+      if (!string.IsNullOrEmpty(entry)) {
+        valueText = strfromto(entry,"=",null);
+        object value = null;
+        if (valueText.IndexOf("\"") != -1)
+          value = valueText.Substring(1,valueText.Length-2);
         else
-          temmmm = int.Parse(temmm);
-        data[strfromto(datat,"[","]").Replace("\"",string.Empty)]
-          = temmmm;
+          value = int.Parse(valueText);
+        data[strfromto(entry,"[","]").Replace("\"",string.Empty)]
+          = value;
       }
     }
   }
-  public static string strfromto(string t,string t0,string t1) {
-    int t2 = string.IsNullOrEmpty(t0) ? 0 : t.IndexOf(t0)+1;
-    int t3 = string.IsNullOrEmpty(t1) ? t.Length : t.IndexOf(t1);
-    return t.Substring(t2,t3-t2);
+  public static string strfromto(string t,string from,string to) {
+    int start = string.IsNullOrEmpty(from) ? 0 : t.IndexOf(from)+1;
+    int end = string.IsNullOrEmpty(to) ? t.Length : t.IndexOf(to);
+    return t.Substring(start,end-start);
   }
   public static void savedata() {
-    string temmm = string.Empty;
-    string temmm2;
-    foreach (object temmmm in data.Keys) {
-      temmm2 = (data[temmmm].GetType() == typeof(string)) ? "\"" : string.Empty;
-      temmm += "data[\"" + temmmm + "\"]=" + temmm2 + data[temmmm] + temmm2+";";
+    string saved = string.Empty;
+    string quote;
+    foreach (object key in data.Keys) {
+      quote = (data[key].GetType() == typeof(string)) ? "\"" : string.Empty;
+      saved += "data[\"" + key + "\"]=" + quote + data[key] + quote+";";
     }
-    PlayerPrefs.SetString("data",temmm);
+    PlayerPrefs.SetString("data",saved);
   }
   public static void lifeinit(int n) {
     for (int i = 1; i < n; i++)
