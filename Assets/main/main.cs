@@ -86,17 +86,15 @@ public class main : MonoBehaviour {
         System.Action f;
         if (e == "a")
           if (d.GetComponent<Renderer>()) {
-            object a = b[0];
             Color c = d.GetComponent<Renderer>().material.color;
-            c.a = (float)a;
+            c.a = (float)b[0];
             d.GetComponent<Renderer>().material.color = c;
             if (d.GetComponent<Image>())
               d.GetComponent<Image>().material = d.GetComponent<Renderer>().material; 
           } else {
-            object a = b[0];
-            Color c = ((Image)d.GetComponent<Image>()).color;
-            c.a = (float)a;
-            ((Image)d.GetComponent<Image>()).color = c;
+            Color c = d.GetComponent<Image>().color;
+            c.a = (float)b[0];
+            d.GetComponent<Image>().color = c;
           }
         else if (e == "s")
           d.transform.localScale = (Vector3)b[0];
@@ -107,29 +105,27 @@ public class main : MonoBehaviour {
         else if (e == "uiy") {
           temf = (float)b[0];
           temf -= d.GetComponent<RectTransform>().anchorMax.y - d.GetComponent<RectTransform>().anchorMin.y;
-          object a = b[0];
           Vector2 c = d.GetComponent<RectTransform>().anchorMax;
-          c.y = (float)a;
+          c.y = (float)b[0];
           d.GetComponent<RectTransform>().anchorMax = c;
           Vector2 c2 = d.GetComponent<RectTransform>().anchorMin;
           c2.y = temf;
           d.GetComponent<RectTransform>().anchorMin = c2;
         }
-        ((ania[i] as UnityScript.Lang.Array)[3] as UnityScript.Lang.Array).Shift();
-        if (((ania[i] as UnityScript.Lang.Array)[3] as UnityScript.Lang.Array).length == 0) {
+        b.Shift();
+        if (b.length == 0) {
           f = o[2] as System.Action;
           if (f != null)
             f(); 
-          ((System.Collections.CollectionBase)ania).RemoveAt(i);
+          ania.RemoveAt(i);
         }
       }
     }
   }
 
   public virtual void nav(int pn) {
-    int i = 0;
     Color c = msgo.GetComponent<Image>().color;
-    c.a = i;
+    c.a = 0;
     msgo.GetComponent<Image>().color = c;
     msgo.SetActive(false);
 
@@ -152,9 +148,8 @@ public class main : MonoBehaviour {
     });
   }
   public virtual void navnb/*without backbtn*/(int pn) {
-    int i = 0;
     Color c = msgo.GetComponent<Image>().color;
-    c.a = i;
+    c.a = 0;
     msgo.GetComponent<Image>().color = c;
     msgo.SetActive(false);
 
@@ -216,8 +211,7 @@ public class main : MonoBehaviour {
       Time.timeScale = 0;
       pausef();
     } else {
-      object o = backfun[backfun.length-1];
-      System.Action fun = o as System.Action;
+      System.Action fun = backfun[backfun.length-1] as System.Action;
       fun();
       backfun.pop();
       if (backfun.length == 0)
@@ -348,9 +342,8 @@ public class main : MonoBehaviour {
     //approx point/UISize = dp
     Transform ok;
     Transform no;
-    int i = 0;
     Color c = msgo.GetComponent<Image>().color;
-    c.a = i;
+    c.a = 0;
     msgo.GetComponent<Image>().color = c;
     ok = msgo.transform.Find("msgbtn").transform.Find("Button");
     no = msgo.transform.Find("msgbtn").transform.Find("Button2");
@@ -360,7 +353,7 @@ public class main : MonoBehaviour {
       o.gameObject.SetActive(false);
     switch (tp) {
       case "popmsg":
-          msgo.transform.Find("Text").GetComponent<Text>().text = txt;;
+          msgo.transform.Find("Text").GetComponent<Text>().text = txt;
           msgo.GetComponent<RectTransform>().anchorMin = new Vector2(msgo.GetComponent<RectTransform>().anchorMin.x, 0.4f);
           msgo.GetComponent<RectTransform>().anchorMax= new Vector2(msgo.GetComponent<RectTransform>().anchorMax.x, 0.6f);
         fun2 = ()=>{
