@@ -165,15 +165,11 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         float ss = bg.transform.localScale.z * 1.42f;
         UnityEngine.Vector3 s = bg.transform.localScale;
         s.z = ss;
-        UnityEngine.Vector3 t;
-        t = s;
-        bg.transform.localScale = t;
+        bg.transform.localScale = s;
         float sss = ss;
         UnityEngine.Vector3 ss_1 = bg.transform.localScale;
         ss_1.x = sss;
-        UnityEngine.Vector3 t_1;
-        t_1 = ss_1;
-        bg.transform.localScale = t_1;
+        bg.transform.localScale = ss_1;
         bgscale0 = bg.transform.localScale.x;
         ballscale0 = ball.transform.localScale.x;
         gndp0 = gnd.transform.localPosition;
@@ -193,15 +189,11 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         float v_1 = UnityEngine.Mathf.Pow(UnityEngine.Mathf.Pow(v, 2) + UnityEngine.Mathf.Pow(v * UnityEngine.Screen.width / (UnityEngine.Screen.height * (1 - UnityEngine.Camera.main.rect.y)), 2), 0.5f);
         UnityEngine.Vector3 s_1 = UnityEngine.GameObject.Find("viewarea").transform.localScale;
         s_1.z = v_1;
-        UnityEngine.Vector3 t_2;
-        t_2 = s_1;
-        UnityEngine.GameObject.Find("viewarea").transform.localScale = t_2;
+        UnityEngine.GameObject.Find("viewarea").transform.localScale = s_1;
         float v_2 = v_1;
         UnityEngine.Vector3 s_2 = UnityEngine.GameObject.Find("viewarea").transform.localScale;
         s_2.x = v_2;
-        UnityEngine.Vector3 t_3;
-        t_3 = s_2;
-        UnityEngine.GameObject.Find("viewarea").transform.localScale = t_3;
+        UnityEngine.GameObject.Find("viewarea").transform.localScale = s_2;
         j = 0;
         for (; j < 2; j++)
             {
@@ -227,9 +219,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         float i24 = bg.transform.localEulerAngles.y;
         UnityEngine.Vector3 s = UnityEngine.GameObject.Find("N").transform.localEulerAngles;
         s.z = i24;
-        UnityEngine.Vector3 t;
-        t = s;
-        UnityEngine.GameObject.Find("N").transform.localEulerAngles = t;
+        UnityEngine.GameObject.Find("N").transform.localEulerAngles = s;
         if (!RuntimeServices.EqualityOperator(main.data["lastjumpT"], ""))
             {
                 showleftT();
@@ -270,9 +260,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                 float wa = -UnityEngine.GameObject.Find("N").transform.localEulerAngles.z - 180 * UnityEngine.Mathf.Atan2(wind[1], -wind[0]) / 3.1415927f;
                                 UnityEngine.Vector3 s3 = UnityEngine.GameObject.Find("wdir").transform.localEulerAngles;
                                 s3.z = wa;
-                                UnityEngine.Vector3 t2;
-                                t2 = s3;
-                                UnityEngine.GameObject.Find("wdir").transform.localEulerAngles = t2;
+                                UnityEngine.GameObject.Find("wdir").transform.localEulerAngles = s3;
                                 float spf = (maps - 1) * 145000;
                                 maps = maps + g * UnityEngine.Time.fixedDeltaTime;
                                 if (s2 != 3)
@@ -364,15 +352,11 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                 float wr = UnityEngine.GameObject.Find("radar").transform.localScale.z * maps;
                                 UnityEngine.Vector3 s4 = UnityEngine.GameObject.Find("radar").transform.localScale;
                                 s4.z = wr;
-                                UnityEngine.Vector3 t3;
-                                t3 = s4;
-                                UnityEngine.GameObject.Find("radar").transform.localScale = t3;
+                                UnityEngine.GameObject.Find("radar").transform.localScale = s4;
                                 float wrx = wr;
                                 UnityEngine.Vector3 s5 = UnityEngine.GameObject.Find("radar").transform.localScale;
                                 s5.x = wrx;
-                                UnityEngine.Vector3 t4;
-                                t4 = s5;
-                                UnityEngine.GameObject.Find("radar").transform.localScale = t4;
+                                UnityEngine.GameObject.Find("radar").transform.localScale = s5;
                                 UnityEngine.GameObject.Find("Cameratar").GetComponent<UnityEngine.Camera>().orthographicSize = UnityEngine.GameObject.Find("Cameratar").GetComponent<UnityEngine.Camera>().orthographicSize * maps;
                                 UnityEngine.GameObject.Find("fspeed").GetComponent<UnityEngine.UI.Text>().text = ((maps - 1) * 145000 + (!(UnityEngine.Time.fixedTime - gtime <= 8.5f) && g >= 0 ? ((UnityEngine.Random.value - 0.5f) * 2) : 0)).ToString("F2") + "mph";
                                 fallH = fallH + (maps - 1) * 145000 * UnityEngine.Time.fixedDeltaTime;
@@ -380,9 +364,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                 float hm = 0.15f + 0.7f * (i24 / 4500);
                                 UnityEngine.Vector2 s6 = hbar.GetComponent<UnityEngine.RectTransform>().anchorMax;
                                 s6.y = hm;
-                                UnityEngine.Vector2 t5;
-                                t5 = s6;
-                                hbar.GetComponent<UnityEngine.RectTransform>().anchorMax = t5;
+                                hbar.GetComponent<UnityEngine.RectTransform>().anchorMax = s6;
                                 UnityEngine.GameObject.Find("hbartxt").GetComponent<UnityEngine.UI.Text>().text = i24.ToString() + "ft";
                                 if (!(i24 > 2000))
                                     {
@@ -409,24 +391,18 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                 float hm_1 = 0.15f + 0.7f * ((i24 <= 20 ? 20 : i24) / 4500);
                                 UnityEngine.Vector2 s7 = hbar.GetComponent<UnityEngine.RectTransform>().anchorMax;
                                 s7.y = hm_1;
-                                UnityEngine.Vector2 t6;
-                                t6 = s7;
-                                hbar.GetComponent<UnityEngine.RectTransform>().anchorMax = t6;
+                                hbar.GetComponent<UnityEngine.RectTransform>().anchorMax = s7;
                                 UnityEngine.GameObject.Find("hbartxt").GetComponent<UnityEngine.UI.Text>().text = (i24 < 0 ? 0 : i24).ToString() + "ft";
                                 if (!(bs <= 0.2f))
                                     {
                                         float bss = ball.transform.localScale.x * (opened <= 0 ? 0.96f : 0.985f);
                                         UnityEngine.Vector3 s8 = ball.transform.localScale;
                                         s8.y = bss;
-                                        UnityEngine.Vector3 t7;
-                                        t7 = s8;
-                                        ball.transform.localScale = t7;
+                                        ball.transform.localScale = s8;
                                         float bssx = bss;
                                         UnityEngine.Vector3 s9 = ball.transform.localScale;
                                         s9.x = bssx;
-                                        UnityEngine.Vector3 t8;
-                                        t8 = s9;
-                                        ball.transform.localScale = t8;
+                                        ball.transform.localScale = s9;
                                         if (UnityEngine.GameObject.Find("diver").activeSelf)
                                             {
                                                 int s10 = UnityEngine.GameObject.Find("diver").GetComponent<UnityEngine.Animator>().GetInteger("s");
@@ -435,9 +411,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                                         float ball2 = ball.transform.localEulerAngles.y - 0.3f;
                                                         UnityEngine.Vector3 s11 = ball.transform.localEulerAngles;
                                                         s11.y = ball2;
-                                                        UnityEngine.Vector3 t9;
-                                                        t9 = s11;
-                                                        ball.transform.localEulerAngles = t9;
+                                                        ball.transform.localEulerAngles = s11;
                                                     }
                                                 else
                                                     {
@@ -446,9 +420,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                                                 float ball3 = ball.transform.localEulerAngles.y + 0.3f;
                                                                 UnityEngine.Vector3 s12 = ball.transform.localEulerAngles;
                                                                 s12.y = ball3;
-                                                                UnityEngine.Vector3 t10;
-                                                                t10 = s12;
-                                                                ball.transform.localEulerAngles = t10;
+                                                                ball.transform.localEulerAngles = s12;
                                                             }
                                                         else
                                                             {
@@ -457,9 +429,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                                                         float ball4 = ball.transform.localPosition.z + 0.03f;
                                                                         UnityEngine.Vector3 s13 = ball.transform.localPosition;
                                                                         s13.z = ball4;
-                                                                        UnityEngine.Vector3 t11;
-                                                                        t11 = s13;
-                                                                        ball.transform.localPosition = t11;
+                                                                        ball.transform.localPosition = s13;
                                                                     }
                                                             }
                                                     }
@@ -556,15 +526,11 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         float bgsc = bgscale0;
         UnityEngine.Vector3 s = bg.transform.localScale;
         s.z = bgsc;
-        UnityEngine.Vector3 t;
-        t = s;
-        bg.transform.localScale = t;
+        bg.transform.localScale = s;
         float bgscx = bgsc;
         UnityEngine.Vector3 s_1 = bg.transform.localScale;
         s_1.x = bgscx;
-        UnityEngine.Vector3 t_1;
-        t_1 = s_1;
-        bg.transform.localScale = t_1;
+        bg.transform.localScale = s_1;
         if (UnityEngine.GameObject.Find("openpara"))
             {
                 UnityEngine.GameObject.Find("openpara").SetActive(false);
@@ -572,35 +538,25 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         float bsc = ballscale0;
         UnityEngine.Vector3 s_2 = ball.transform.localScale;
         s_2.y = bsc;
-        UnityEngine.Vector3 t_2;
-        t_2 = s_2;
-        ball.transform.localScale = t_2;
+        ball.transform.localScale = s_2;
         float bscx = bsc;
         UnityEngine.Vector3 s_3 = ball.transform.localScale;
         s_3.x = bscx;
-        UnityEngine.Vector3 t_3;
-        t_3 = s_3;
-        ball.transform.localScale = t_3;
+        ball.transform.localScale = s_3;
         float z = 0;
         UnityEngine.Quaternion s_4 = ball.transform.localRotation;
         s_4.z = z;
-        UnityEngine.Quaternion t_4;
-        t_4 = s_4;
-        ball.transform.localRotation = t_4;
+        ball.transform.localRotation = s_4;
         float zx = z;
         UnityEngine.Quaternion s_5 = ball.transform.localRotation;
         s_5.y = zx;
-        UnityEngine.Quaternion t_5;
-        t_5 = s_5;
-        ball.transform.localRotation = t_5;
+        ball.transform.localRotation = s_5;
         ball.transform.localPosition = new UnityEngine.Vector3(0, 0, 0);
         target.transform.localPosition = targetp[UnityEngine.Random.Range(0, 10)];
         float z_1 = 0;
         UnityEngine.Vector3 s_6 = bg.transform.localEulerAngles;
         s_6.y = z_1;
-        UnityEngine.Vector3 t_6;
-        t_6 = s_6;
-        bg.transform.localEulerAngles = t_6;
+        bg.transform.localEulerAngles = s_6;
         ball.GetComponent<UnityEngine.Animator>().enabled = true;
         hbar.GetComponent<UnityEngine.UI.Image>().color = new UnityEngine.Color32(62, 255, 0, 160);
         gnd.transform.localPosition = gndp0;
@@ -608,21 +564,15 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         float r = radarscale0;
         UnityEngine.Vector3 s_7 = UnityEngine.GameObject.Find("radar").transform.localScale;
         s_7.z = r;
-        UnityEngine.Vector3 t_7;
-        t_7 = s_7;
-        UnityEngine.GameObject.Find("radar").transform.localScale = t_7;
+        UnityEngine.GameObject.Find("radar").transform.localScale = s_7;
         float r_1 = r;
         UnityEngine.Vector3 s_8 = UnityEngine.GameObject.Find("radar").transform.localScale;
         s_8.z = r_1;
-        UnityEngine.Vector3 t_8;
-        t_8 = s_8;
-        UnityEngine.GameObject.Find("radar").transform.localScale = t_8;
+        UnityEngine.GameObject.Find("radar").transform.localScale = s_8;
         float r_2 = r_1;
         UnityEngine.Vector3 s_9 = UnityEngine.GameObject.Find("radar").transform.localScale;
         s_9.x = r_2;
-        UnityEngine.Vector3 t_9;
-        t_9 = s_9;
-        UnityEngine.GameObject.Find("radar").transform.localScale = t_9;
+        UnityEngine.GameObject.Find("radar").transform.localScale = s_9;
     }
     public virtual void diverin()
     {
