@@ -665,39 +665,39 @@ public class skydragon_main : UnityEngine.MonoBehaviour
     }
     public virtual void checkbadge()
     {
-        int avg = RuntimeServices.UnboxInt32(main.data["l2"]);
+        int count = RuntimeServices.UnboxInt32(main.data["l2"]);
         object db = main.data["badge"];
-        if ((main.data["badge"] as string).IndexOf("0") == -1 && (avg >= 1))
+        if ((main.data["badge"] as string).IndexOf("0") == -1 && (count >= 1))
             {
                 main.data["badge"] = main.data["badge"] + "0";
             }
-        if ((main.data["badge"] as string).IndexOf("2") == -1 && (avg >= 10))
+        if ((main.data["badge"] as string).IndexOf("2") == -1 && (count >= 10))
             {
                 main.data["badge"] = main.data["badge"] + "2";
             }
-        if ((main.data["badge"] as string).IndexOf("4") == -1 && (avg >= 100))
+        if ((main.data["badge"] as string).IndexOf("4") == -1 && (count >= 100))
             {
                 main.data["badge"] = main.data["badge"] + "4";
             }
-        avg = RuntimeServices.UnboxInt32(main.data["l1"]);
-        if ((main.data["badge"] as string).IndexOf("1") == -1 && (avg >= 1))
+        count = RuntimeServices.UnboxInt32(main.data["l1"]);
+        if ((main.data["badge"] as string).IndexOf("1") == -1 && (count >= 1))
             {
                 main.data["badge"] = main.data["badge"] + "1";
             }
-        if ((main.data["badge"] as string).IndexOf("3") == -1 && (avg >= 10))
+        if ((main.data["badge"] as string).IndexOf("3") == -1 && (count >= 10))
             {
                 main.data["badge"] = main.data["badge"] + "3";
             }
-        if ((main.data["badge"] as string).IndexOf("5") == -1 && (avg >= 100))
+        if ((main.data["badge"] as string).IndexOf("5") == -1 && (count >= 100))
             {
                 main.data["badge"] = main.data["badge"] + "5";
             }
-        if ((main.data["badge"] as string).IndexOf("7") == -1 && (avg >= 1000))
+        if ((main.data["badge"] as string).IndexOf("7") == -1 && (count >= 1000))
             {
                 main.data["badge"] = main.data["badge"] + "7";
             }
-        avg = RuntimeServices.UnboxInt32(main.data["lall"]);
-        if ((main.data["badge"] as string).IndexOf("6") == -1 && (avg >= 1000))
+        count = RuntimeServices.UnboxInt32(main.data["lall"]);
+        if ((main.data["badge"] as string).IndexOf("6") == -1 && (count >= 1000))
             {
                 main.data["badge"] = main.data["badge"] + "6";
             }
