@@ -257,7 +257,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
                                         windT = windT + 6 + UnityEngine.Random.value * 6;
                                         UnityEngine.GameObject.Find("wspeed").GetComponent<UnityEngine.UI.Text>().text = (UnityEngine.Mathf.Round(UnityEngine.Mathf.Sqrt(UnityEngine.Mathf.Pow(wind[0], 2) + UnityEngine.Mathf.Pow(wind[1], 2)) * 100000) / 10).ToString() + "(km/hr)";
                                     }
-                                float wa = -UnityEngine.GameObject.Find("N").transform.localEulerAngles.z - 180 * UnityEngine.Mathf.Atan2(wind[1], -wind[0]) / 3.1415927f;
+                                float wa = -UnityEngine.GameObject.Find("N").transform.localEulerAngles.z - 180 * UnityEngine.Mathf.Atan2(wind[1], -wind[0]) / UnityEngine.Mathf.PI;
                                 UnityEngine.Vector3 s3 = UnityEngine.GameObject.Find("wdir").transform.localEulerAngles;
                                 s3.z = wa;
                                 UnityEngine.GameObject.Find("wdir").transform.localEulerAngles = s3;
@@ -552,7 +552,7 @@ public class skydragon_main : UnityEngine.MonoBehaviour
         s_5.y = zx;
         ball.transform.localRotation = s_5;
         ball.transform.localPosition = new UnityEngine.Vector3(0, 0, 0);
-        target.transform.localPosition = targetp[UnityEngine.Random.Range(0, 10)];
+        target.transform.localPosition = targetp[UnityEngine.Random.Range(0, targetp.Length)];
         float z_1 = 0;
         UnityEngine.Vector3 s_6 = bg.transform.localEulerAngles;
         s_6.y = z_1;
