@@ -14,7 +14,7 @@ using UnityEngine.UI;
 
 public class Host {
   const float dt = 0.02f;
-  static string R(int n, string lines) => string.Join("\n", Enumerable.Range(0, n).Select(i => lines.Replace("#", i.ToString())));
+  static string Repeat(int n, string lines) => string.Join("\n", Enumerable.Range(0, n).Select(i => lines.Replace("#", i.ToString())));
   // one object a line, indented under its parent, then its components; '-' starts it inactive
   static readonly string tree = $@"
 main AudioSource main skydragon_main ads
@@ -31,7 +31,7 @@ bg
   target
    target0 BoxCollider
    targetout BoxCollider
-{R(4, " bound# BoxCollider Rigidbody skydragon_bounder")}
+{Repeat(4, " bound# BoxCollider Rigidbody skydragon_bounder")}
 ball Animator
  diver Animator diver openpara
   foot foot BoxCollider
@@ -70,7 +70,7 @@ ui0
    landingt2 Text
  p2
   p2titile Text
-{R(5, "  p2btn# Image Button\n   p2btnt# Text")}
+{Repeat(5, "  p2btn# Image Button\n   p2btnt# Text")}
   finger finger Animation RawImage
  p1
   p1titile Text
@@ -82,7 +82,7 @@ ui0
   p3btnt Text
   badgetitle Text
   badge badgenav Animation
-{R(8, "   badge# Image")}
+{Repeat(8, "   badge# Image")}
   badget Text
   badgeprev Button
   badgenext Button
@@ -375,14 +375,14 @@ ui0
     string line;
     while (!quit && (line = input.ReadLine()) != null) {
       var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-      float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+      float Number(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
       try {
         switch (w.FirstOrDefault()) {
           case null: break;
           case "tap": Tap(w[1]); break;
-          case "drag": Drag(F(1), F(2), F(3)); break;
+          case "drag": Drag(Number(1), Number(2), Number(3)); break;
           case "back": Back(); break;
-          case "wait": Wait(F(1)); break;
+          case "wait": Wait(Number(1)); break;
           case "screen": Console.Write(View()); break;
           case "quit": return;
           default: throw new FormatException();

@@ -1,4 +1,4 @@
-// Jobs 5-13: a whole jump, through the scene as the host builds it; and the rules the landing rests on.
+// A whole jump, through the scene as the host builds it; and the rules the landing rests on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

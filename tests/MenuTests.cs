@@ -1,4 +1,4 @@
-// Jobs 1-4 and 14: the menu side, through the scene as the host builds it; and the tweens and back stack under them.
+// The menu side and main's other calls, through the scene as the host builds it; and the tweens and back stack under them.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The saved-data rules that every job rests on.
+// The saved-data rules that the menu and the jumps rest on.
 using System.Collections;
 using UnityEngine;
 using Xunit;
