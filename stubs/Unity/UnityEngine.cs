@@ -80,7 +80,7 @@ public struct Rect {
 }
 
 public static class Mathf {
-  public const float PI = MathF.PI, Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
+  public const float PI = MathF.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
   public static int Abs(int v) => Math.Abs(v);
   public static float Abs(float v) => MathF.Abs(v);
   public static float Pow(float f, float p) => MathF.Pow(f, p);
